@@ -1,0 +1,7 @@
+/// <summary>
+/// When a goal's effect is triggered.
+/// </summary>
+public enum EEffectTriggerEnum
+{
+    OnTriggerEnter
+}
