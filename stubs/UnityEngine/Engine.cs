@@ -66,6 +66,7 @@ namespace UnityEngine
             activeScene = "";
             frame = 0;
             Input.Clear();
+            PlayerPrefs.Forget();
             SceneManager.ClearListeners();
         }
 

@@ -3,6 +3,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 
@@ -53,16 +54,12 @@ namespace UnityEngine
             root.gameObject.persistent = true;
         }
 
-        public static Object FindObjectOfType(Type type)
-        {
-            foreach (var go in Engine.objects.ToArray())
-            {
-                if (!go.activeInHierarchy) continue;
-                foreach (var c in go.components)
-                    if (!c.destroyed && type.IsInstanceOfType(c)) return c;
-            }
-            return null;
-        }
+        public static Object FindObjectOfType(Type type) => FindObjectsOfType(type).FirstOrDefault();
+
+        /// <summary>The components of that type on active objects.</summary>
+        public static Object[] FindObjectsOfType(Type type) =>
+            Engine.objects.Where(go => go.activeInHierarchy).SelectMany(go => go.components)
+                .Where(c => !c.destroyed && type.IsInstanceOfType(c)).ToArray();
     }
 
     public class ScriptableObject : Object
@@ -108,6 +105,8 @@ namespace UnityEngine
                 if (!c.destroyed && c is T t) return t;
             return default;
         }
+
+        public T[] GetComponents<T>() => components.Where(c => !c.destroyed).OfType<T>().ToArray();
 
         public T AddComponent<T>() where T : Component, new()
         {

@@ -34,6 +34,9 @@ namespace UnityEngine
             public Dictionary<string, string> strings { get; set; }
         }
 
+        /// <summary>Drops what is in memory, so the next call reads the saved file: a new run.</summary>
+        internal static void Forget() { loadedFrom = null; }
+
         public static bool HasKey(string key) { Load(); return ints.ContainsKey(key) || strings.ContainsKey(key); }
         public static int GetInt(string key, int defaultValue = 0) { Load(); return ints.TryGetValue(key, out var v) ? v : defaultValue; }
         public static string GetString(string key, string defaultValue = "") { Load(); return strings.TryGetValue(key, out var v) ? v : defaultValue; }

@@ -1,0 +1,56 @@
+using System;
+using System.IO;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+/// <summary>Runs the player on a fresh data folder, its output captured.</summary>
+public abstract class PlayerTest : IDisposable
+{
+    protected readonly string folder = Directory.CreateTempSubdirectory().FullName;
+    readonly StringWriter output = new StringWriter();
+    readonly TextWriter console = Console.Out;
+    Player player;
+
+    protected PlayerTest()
+    {
+        Console.SetOut(output);
+        Application.persistentDataPath = folder;
+    }
+
+    public void Dispose()
+    {
+        Console.SetOut(console);
+    }
+
+    /// <summary>A new run of the player, as a new process would start it (static state fresh).</summary>
+    protected void Start(string scene)
+    {
+        SoundManager.soundOn = SoundManager.musicOn = 1;
+        MakeUpSalonGameManager.eyebrowsToDraw = MakeUpSalonGameManager.lipsticToDraw = MakeUpSalonGameManager.eyeShadowToDraw = null;
+        player = new Player(folder);
+        player.Load(scene);
+    }
+
+    /// <summary>Quits (PlayerPrefs are written, as Unity does on quit) and starts again.</summary>
+    protected void Restart(string scene)
+    {
+        PlayerPrefs.Save();
+        Start(scene);
+    }
+
+    protected void Do(params string[] commands)
+    {
+        foreach (var command in commands)
+        {
+            int before = output.ToString().Length;
+            player.Execute(command);
+            Assert.DoesNotContain("error:", output.ToString().Substring(before));
+        }
+    }
+
+    protected string Output => output.ToString();
+    protected static string Scene => SceneManager.GetActiveScene().name;
+    protected static GameObject At(string path) => Player.Resolve(path);
+    protected static T At<T>(string path) => Player.Resolve(path).GetComponent<T>();
+}
