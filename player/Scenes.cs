@@ -22,6 +22,10 @@ public partial class Scenes
             case "Intro": Intro(); break;
             case "MapScene": MapScene(); break;
             case "SpaSalon": SpaSalon(); break;
+            case "MakeUpSalon": MakeUpSalon(); break;
+            case "BrideDressUp": BrideDressUp(); break;
+            case "GroomDressUp": GroomDressUp(); break;
+            case "WeddingCeremony": WeddingCeremony(); break;
         }
     }
 

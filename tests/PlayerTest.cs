@@ -49,6 +49,13 @@ public abstract class PlayerTest : IDisposable
         }
     }
 
+    /// <summary>Equal within what a PNG's 8 bits a channel keep.</summary>
+    protected static void Near(Color expected, Color actual)
+    {
+        Assert.True(System.Math.Abs(expected.r - actual.r) + System.Math.Abs(expected.g - actual.g) + System.Math.Abs(expected.b - actual.b)
+            + System.Math.Abs(expected.a - actual.a) < 0.02f, $"expected {expected}, got {actual}");
+    }
+
     protected string Output => output.ToString();
     protected static string Scene => SceneManager.GetActiveScene().name;
     protected static GameObject At(string path) => Player.Resolve(path);
