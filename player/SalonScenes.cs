@@ -1,4 +1,4 @@
-// The MakeUpSalon, BrideDressUp, GroomDressUp and WeddingCeremony scenes.
+// The MakeUpSalon, BrideDressUp, GroomDressUp, CakeMaker and WeddingCeremony scenes.
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -163,6 +163,16 @@ public partial class Scenes
         }
         Picture(cake + "/SecondCakeLayer/Ribbon");
         foreach (var part in new[] { "Decoration", "Flowers", "FiguresOnTop" }) Picture(cake + "/ThirdCakeLayer/" + part);
+    }
+
+    void CakeMaker()
+    {
+        Transition();
+        CakeFigure();
+        ItemsScroll("Canvas/MainMenu/AnimationHolder/CategoryItemsScroll");
+        var manager = Make("CakeMakerGameManager").AddComponent<CakeMakerGameManager>();
+        manager.data = CakeData;
+        manager.categoryItem = CategoryItem();
     }
 
     void WeddingCeremony()

@@ -25,6 +25,7 @@ public partial class Scenes
             case "MakeUpSalon": MakeUpSalon(); break;
             case "BrideDressUp": BrideDressUp(); break;
             case "GroomDressUp": GroomDressUp(); break;
+            case "CakeMaker": CakeMaker(); break;
             case "WeddingCeremony": WeddingCeremony(); break;
         }
     }
