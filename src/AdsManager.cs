@@ -108,9 +108,13 @@ public class AdsManager : MonoBehaviour
                    (itemsList as List<GroomDressUpItem>)[indexOfItemToUnlock].unlocked = true;
                 }
                 #endregion
-                GameObject.Find("GroomDressUpGameManager").GetComponent<GroomDressUpGameManager>().data.SaveUnlockedDataToPrefs();
+                GroomDressUpData groomData = GameObject.Find("GroomDressUpGameManager").GetComponent<GroomDressUpGameManager>().data;
+                groomData.SaveUnlockedDataToPrefs();
 
-                GameObject.Find("Canvas").transform.Find("MainMenu/AnimationHolder/CategoryItemsScroll/Viewport/Content").transform.GetChild(indexOfItemToUnlock + 1).GetChild(1).gameObject.SetActive(false);
+                // The ties category lists the ties and then the bow ties, so bow tie i is child
+                // ties.Count + i + 1.
+                int child = indexOfItemToUnlock + 1 + (itemsList == groomData.bowties ? groomData.ties.Count : 0);
+                GameObject.Find("Canvas").transform.Find("MainMenu/AnimationHolder/CategoryItemsScroll/Viewport/Content").transform.GetChild(child).GetChild(1).gameObject.SetActive(false);
                 break;
         }
         rewardPlayer = false;

@@ -373,7 +373,7 @@ public class BrideDressUpGameManager : MonoBehaviour
         {
             var textureSave = new Texture2D(128, 128);
             textureSave.LoadImage(File.ReadAllBytes(Application.persistentDataPath + "/EyeLashLeft.png"));
-            girl.transform.Find("AnimationHolder/Legs/Body/Neck/Head/EyesHolder/EyeHolderRight/EyeLashesAndLiner/EyeLash").GetComponent<RawImage>().texture = textureSave;
+            girl.transform.Find("AnimationHolder/Legs/Body/Neck/Head/EyesHolder/EyeHolderLeft/EyeOpenLeft/EyeLashesAndLiner/EyeLash").GetComponent<RawImage>().texture = textureSave;
 
         }
 

@@ -608,9 +608,7 @@ public class WeddingCeremonyGameManager : MonoBehaviour
             Texture2D texture = new Texture2D(128, 128);
             byte[] data = File.ReadAllBytes(Application.persistentDataPath + "/EyeLashLeft.png");
             texture.LoadImage(data);
-            // Both lash files write to the same right-eye object, and the left lash is loaded
-            // last. So when both files exist, the right eye shows the left lash image.
-            BrideMainHolder.transform.Find("AnimationHolder/Legs/Body/Neck/Head/EyesHolder/EyeHolderRight/EyeLashesAndLiner/EyeLash").GetComponent<RawImage>().texture = texture;
+            BrideMainHolder.transform.Find("AnimationHolder/Legs/Body/Neck/Head/EyesHolder/EyeHolderLeft/EyeOpenLeft/EyeLashesAndLiner/EyeLash").GetComponent<RawImage>().texture = texture;
         }
 
         if (File.Exists(Application.persistentDataPath + "/EyeLinerLeft.png"))
