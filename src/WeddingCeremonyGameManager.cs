@@ -689,6 +689,7 @@ public class WeddingCeremonyGameManager : MonoBehaviour
     public void BackToHome()
     {
         SDKManager.Instance.RepeatShowBan(2f, 30,"进入首页展示Banner");
+        PlayerPrefs.DeleteKey("CakeBase");
         PlayerPrefs.DeleteKey("CakeLayer");
         PlayerPrefs.DeleteKey("CakeFigures");
         PlayerPrefs.DeleteKey("CakeFlowers");

@@ -139,7 +139,7 @@ public class DressUpTests : PlayerTest
 
         Do("call WeddingCeremonyGameManager BackToHome", "wait 1.1");
         Assert.Equal("HomeScene", Scene);
-        Assert.False(PlayerPrefs.HasKey("BrideDress") || PlayerPrefs.HasKey("GroomTie"));
+        Assert.False(PlayerPrefs.HasKey("BrideDress") || PlayerPrefs.HasKey("GroomTie") || PlayerPrefs.HasKey("CakeBase"));
     }
 
     [Fact]
