@@ -64,7 +64,9 @@ public class DressUpTests : PlayerTest
         Start("BrideDressUp");
         Assert.Equal("HairFront2", Sprite(Bride + "/Legs/Body/Neck/Head/HairFront"));
         Assert.False(Active(Bride + "/BackHair1"));
-        Do("key escape", "key escape", "call BrideDressUpGameManager BackToHome", "wait 1.1");
+        Do("key escape");
+        Assert.False(Active("CanvasPromotion/CrossPromotionOfferwall"));
+        Do("call BrideDressUpGameManager BackToHome", "wait 1.1");
         Assert.Equal("HomeScene", Scene);
         Assert.False(PlayerPrefs.HasKey("BrideHair"));
     }

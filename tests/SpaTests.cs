@@ -119,7 +119,16 @@ public class SpaTests : PlayerTest
         Do("touch Canvas/Tools/Tweezers " + Head + "/PimplesTarget/Pimple1");
         Assert.True(At(Head + "/PimplesTarget/Pimple1").activeSelf);
 
+        Tool("Tweezers").OnEndDrag(null);
+        Assert.Equal("Stop", At<Animator>("Canvas/Tools/Tweezers/TweezersHolder").triggers[^1]);
+
+        Tool("Steamer").OnBeginDrag(null);
+        Assert.True(At<ParticleSystem>("Canvas/Tools/Steamer/Steam").isPlaying);
+        Assert.True(At<AudioSource>("SoundManager/steamSound").isPlaying);
         Do("touch Canvas/Tools/Steamer " + Head + "/PimplesTarget/Pimple1");
+        Tool("Steamer").OnEndDrag(null);
+        Assert.False(At<ParticleSystem>("Canvas/Tools/Steamer/Steam").isPlaying);
+        Assert.False(At<AudioSource>("SoundManager/steamSound").isPlaying);
         Assert.True(At(Head + "/PimplesTarget/Pimple1/Steamed").activeSelf);
         Assert.True(At(Head + "/PimplesTarget/Pimple1").activeSelf);
 
