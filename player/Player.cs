@@ -15,11 +15,16 @@ using UnityEngine.UI;
 public class Player
 {
     readonly Scenes scenes = new Scenes();
+    readonly PointerEventData pointer = new PointerEventData();
+    /// <summary>The object a hold's drag is open on, till it is released.</summary>
+    GameObject held;
 
     /// <summary>A new run: nothing loaded yet, saved data read from dataFolder.</summary>
     public Player(string dataFolder)
     {
         Engine.Reset();
+        // Unity's persistentDataPath always exists.
+        Directory.CreateDirectory(dataFolder);
         Application.persistentDataPath = dataFolder;
         SceneManager.sceneLoaded += (scene, mode) =>
         {
@@ -73,10 +78,14 @@ public class Player
             case "call": Call(Resolve(a[0]), a[1], a.Skip(2).ToArray()); break;
             case "click": Resolve(a[0]).GetComponent<Button>().onClick.Invoke(); break;
             case "key": Input.keyDown = a[0]; break;
-            case "drag": Drag(Resolve(a[0]), a.Skip(1).Select(Number).ToArray()); return;
+            case "drag": Hold(Resolve(a[0]), a.Skip(1).Select(Number).ToArray()); Release(); break;
+            case "hold": Hold(Resolve(a[0]), a.Skip(1).Select(Number).ToArray()); return;
             case "press": Input.mouseHeld = true; Input.mousePosition = new Vector3(Number(a[0]), Number(a[1]), 0); break;
-            case "move": Input.mousePosition = new Vector3(Number(a[0]), Number(a[1]), 0); break;
-            case "release": Input.mouseHeld = false; break;
+            case "move":
+                Input.mousePosition = new Vector3(Number(a[0]), Number(a[1]), 0);
+                if (held != null) foreach (var h in held.GetComponents<IDragHandler>()) h.OnDrag(pointer);
+                break;
+            case "release": Release(); break;
             case "touch":
             case "untouch":
                 var other = Resolve(a[1]).GetComponent<Collider2D>();
@@ -157,9 +166,10 @@ public class Player
         return Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
     }
 
-    static void Drag(GameObject target, float[] points)
+    /// <summary>Begins a drag on the target's handlers and moves the held pointer through the points, a frame each.</summary>
+    void Hold(GameObject target, float[] points)
     {
-        var pointer = new PointerEventData();
+        held = target;
         Input.mousePosition = new Vector3(points[0], points[1], 0);
         Input.mouseHeld = true;
         foreach (var h in target.GetComponents<IBeginDragHandler>()) h.OnBeginDrag(pointer);
@@ -170,9 +180,14 @@ public class Player
             foreach (var h in target.GetComponents<IDragHandler>()) h.OnDrag(pointer);
             Engine.Run(Engine.frameSeconds);
         }
+    }
+
+    /// <summary>Lets the pointer go, ending the open drag if there is one.</summary>
+    void Release()
+    {
         Input.mouseHeld = false;
-        foreach (var h in target.GetComponents<IEndDragHandler>()) h.OnEndDrag(pointer);
-        Engine.Run(Engine.frameSeconds);
+        if (held != null) foreach (var h in held.GetComponents<IEndDragHandler>()) h.OnEndDrag(pointer);
+        held = null;
     }
 
     /// <summary>The object's state and each component's, as text.</summary>

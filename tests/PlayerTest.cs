@@ -7,7 +7,8 @@ using Xunit;
 /// <summary>Runs the player on a fresh data folder, its output captured.</summary>
 public abstract class PlayerTest : IDisposable
 {
-    protected readonly string folder = Directory.CreateTempSubdirectory().FullName;
+    /// <summary>A data folder that isn't there yet, as on a fresh machine.</summary>
+    protected readonly string folder = Path.Combine(Directory.CreateTempSubdirectory().FullName, "data");
     readonly StringWriter output = new StringWriter();
     readonly TextWriter console = Console.Out;
     Player player;

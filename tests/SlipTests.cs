@@ -13,7 +13,7 @@ public class SlipTests : PlayerTest
     {
         var texture = new Texture2D(2, 2);
         texture.SetPixels(new[] { color, color, color, color });
-        File.WriteAllBytes(Path.Combine(folder, file), texture.EncodeToPNG());
+        File.WriteAllBytes(Path.Combine(Directory.CreateDirectory(folder).FullName, file), texture.EncodeToPNG());
     }
 
     [Fact]

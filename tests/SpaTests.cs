@@ -10,7 +10,6 @@ public class SpaTests : PlayerTest
     const string EyeOpen = Head + "/EyesHolder/EyeHolderLeft/EyeOpenLeft";
 
     static int Painted(string path) => Player.Painted((Texture2D)At<RawImage>(path).texture);
-    static Tool Tool(string name) => At<Tool>("Canvas/Tools/" + name);
 
     [Fact]
     public void ShowsTheSelectedGirlAndBlinks()
@@ -71,8 +70,7 @@ public class SpaTests : PlayerTest
     public void PaintingToolsHaveTheirSideEffectsAndGoHome()
     {
         Start("SpaSalon");
-        var shower = Tool("Shower");
-        shower.OnBeginDrag(null);
+        Do("hold Canvas/Tools/Shower 540 1000");
         Assert.True(At<ParticleSystem>("Canvas/Tools/Shower/ShowerHead/Water").isPlaying);
         Assert.True(At<AudioSource>("SoundManager/showerSound").isPlaying);
         Assert.False(At("Canvas/GirlHolder/PrincessFinal/AnimationHolder/Legs/Body/Neck/CucumberLeft").activeSelf);
@@ -80,23 +78,22 @@ public class SpaTests : PlayerTest
         Assert.False(At<MeshCollider>(Tanning).enabled);
         Assert.False(At(EyeOpen).activeSelf);
         Assert.False(At("Canvas/Tutorial").activeSelf);
-        shower.OnDrag(null);
-        shower.OnEndDrag(null);
+        Do("move 560 1000", "release");
         Assert.False(At<ParticleSystem>("Canvas/Tools/Shower/ShowerHead/Water").isPlaying);
         Assert.False(At<AudioSource>("SoundManager/showerSound").isPlaying);
         Assert.False(At<AdvancedMobilePaint.AdvancedMobilePaint>(Soap).useAlternativeRay);
         Assert.True(At(EyeOpen).activeSelf);
 
-        Tool("FaceMask").OnBeginDrag(null);
+        Do("hold Canvas/Tools/FaceMask 540 1000");
         Assert.True(At("Canvas/Tools/FaceMask/MaskOverlay").activeSelf);
-        Tool("FaceMask").OnEndDrag(null);
+        Do("release");
         Assert.False(At("Canvas/Tools/FaceMask/MaskOverlay").activeSelf);
         Assert.True(At<AudioSource>("SoundManager/naturalMaskVoice").isPlaying);
 
-        Tool("TanningCream").OnBeginDrag(null);
+        Do("hold Canvas/Tools/TanningCream 540 500");
         Assert.Equal(215, At("Canvas/Tools/TanningCream/TanningCream/CreamBase").transform.localEulerAngles.z, 3);
         Assert.False(At<MeshCollider>(Soap).enabled);
-        Tool("TanningCream").OnEndDrag(null);
+        Do("release");
         Assert.Equal(0, At("Canvas/Tools/TanningCream/TanningCream/CreamBase").transform.localEulerAngles.z, 3);
 
         Do("drag Canvas/Tools/Sponge 540 1200 700 1300");
@@ -119,14 +116,14 @@ public class SpaTests : PlayerTest
         Do("touch Canvas/Tools/Tweezers " + Head + "/PimplesTarget/Pimple1");
         Assert.True(At(Head + "/PimplesTarget/Pimple1").activeSelf);
 
-        Tool("Tweezers").OnEndDrag(null);
+        Do("drag Canvas/Tools/Tweezers 300 300");
         Assert.Equal("Stop", At<Animator>("Canvas/Tools/Tweezers/TweezersHolder").triggers[^1]);
 
-        Tool("Steamer").OnBeginDrag(null);
+        Do("hold Canvas/Tools/Steamer 540 1200");
         Assert.True(At<ParticleSystem>("Canvas/Tools/Steamer/Steam").isPlaying);
         Assert.True(At<AudioSource>("SoundManager/steamSound").isPlaying);
         Do("touch Canvas/Tools/Steamer " + Head + "/PimplesTarget/Pimple1");
-        Tool("Steamer").OnEndDrag(null);
+        Do("release");
         Assert.False(At<ParticleSystem>("Canvas/Tools/Steamer/Steam").isPlaying);
         Assert.False(At<AudioSource>("SoundManager/steamSound").isPlaying);
         Assert.True(At(Head + "/PimplesTarget/Pimple1/Steamed").activeSelf);
@@ -141,16 +138,16 @@ public class SpaTests : PlayerTest
     public void BandageAndCucumbersShowOnlyWhileDragged()
     {
         Start("SpaSalon");
-        Tool("Bandage").OnBeginDrag(null);
+        Do("hold Canvas/Tools/Bandage 700 100 500 1000");
         Assert.True(At("Canvas/Tools/Bandage/Bandage").activeSelf);
-        Tool("Bandage").OnEndDrag(null);
+        Do("release");
         Assert.False(At("Canvas/Tools/Bandage/Bandage").activeSelf);
 
-        Tool("Cucumber").OnBeginDrag(null);
+        Do("hold Canvas/Tools/Cucumber 700 300");
         Assert.True(At("Canvas/Tools/Cucumber/CucumberSlice1").activeSelf);
-        Tool("Cucumber").OnBeginDrag(null);
+        Do("hold Canvas/Tools/Cucumber 700 300");
         Assert.True(At("Canvas/Tools/Cucumber/CucumberSlice2").activeSelf);
-        Tool("Cucumber").OnEndDrag(null);
+        Do("release");
         Assert.False(At("Canvas/Tools/Cucumber/CucumberSlice2").activeSelf);
     }
 
@@ -158,12 +155,9 @@ public class SpaTests : PlayerTest
     public void PauseMidDragStopsPaintingAndSendsTheToolHome()
     {
         Start("SpaSalon");
-        Do("press 540 1200");
-        Tool("Sponge").OnBeginDrag(null);
-        Tool("Sponge").OnDrag(null);
-        Do("pause");
+        Do("hold Canvas/Tools/Sponge 100 100 540 1200", "pause");
         int painted = Painted(Soap);
-        Do("move 560 1200", "wait 0.1");
+        Do("move 580 1200", "wait 0.1");
         Assert.Equal(painted, Painted(Soap));
         Assert.False(At<AdvancedMobilePaint.AdvancedMobilePaint>(Soap).drawEnabled);
         Assert.Equal(new Vector2(100, 100), ((RectTransform)At("Canvas/Tools/Sponge").transform).anchoredPosition);
