@@ -46,6 +46,14 @@ public class MakeUpTests : PlayerTest
         Do("call Canvas/PaintTools/Eyebrow TakeEyeBrowTextureFromMakeUpManager 4");
         Assert.Equal("BrowType4Dark", At<PaintEffects>("Canvas/PaintTools/Eyebrow").texture.name);
 
+        // Both brows start from the girl's one texture; each paints apart from it and the other.
+        var brow = At<MakeUpSalonGameManager>("MakeUpSalonGameManager").data.characters[0].eyebrow.GetPixel(32, 32);
+        Do("call Canvas/PaintTools/Eyebrow Effect_AttachTargetAmp " + Head + "/EyeBrowLeft", "call Canvas/PaintTools/Eyebrow Effect_EnableDrawing",
+            "press 460 1300", "release", "call Canvas/PaintTools/Eyebrow Effect_DisableDraw");
+        Assert.NotEqual(brow, Texture(Head + "/EyeBrowLeft").GetPixel(32, 32));
+        Assert.Equal(brow, Texture(Head + "/EyeBrowRight").GetPixel(32, 32));
+        Assert.Equal(brow, At<MakeUpSalonGameManager>("MakeUpSalonGameManager").data.characters[0].eyebrow.GetPixel(32, 32));
+
         PaintPinkLips();
         Assert.Equal(Pink, Texture(Lips).GetPixel(32, 32));
         Assert.False(At<AdvancedMobilePaint.AdvancedMobilePaint>(Lips).drawEnabled);

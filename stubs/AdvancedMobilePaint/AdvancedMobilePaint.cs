@@ -1,6 +1,6 @@
 // Stand-in for the paid paint asset (not to be had here), written from its callers. While drawing
 // is enabled, the object's MeshCollider is enabled and the pointer is held, each frame it stamps
-// the brush into the drawing texture where the point falls inside the object's rect.
+// the brush into its copy of the drawing texture where the point falls inside the object's rect.
 using UnityEngine;
 
 namespace AdvancedMobilePaint
@@ -25,7 +25,17 @@ namespace AdvancedMobilePaint
         Color brushColor;
         int brushWidth, brushHeight;
 
-        public void SetDrawingTexture(Texture2D texture) { drawingTexture = texture; }
+        /// <summary>
+        /// Paints on its own copy of the texture, put on the object's RawImage, so surfaces given one
+        /// texture paint apart and the texture given stays as it was.
+        /// </summary>
+        public void SetDrawingTexture(Texture2D texture)
+        {
+            drawingTexture = new Texture2D(texture.width, texture.height) { name = texture.name };
+            drawingTexture.SetPixels(texture.GetPixels());
+            drawingTexture.Apply();
+            GetComponent<UnityEngine.UI.RawImage>().texture = drawingTexture;
+        }
 
         public void SetDrawingMask(Texture2D mask) { drawingMask = mask; }
 
