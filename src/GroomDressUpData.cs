@@ -91,8 +91,8 @@ public class GroomDressUpData : ScriptableObject
     }
 
     /// <summary>
-    /// The indices saved under key as "0,2,", each closed by a comma; indices at or past count
-    /// are left out.
+    /// The indices saved under key as "0,2,", each closed by a comma; indices outside 0 to
+    /// count - 1 are left out.
     /// </summary>
     static List<int> UnlockedIndices(string key, int count)
     {
@@ -108,7 +108,7 @@ public class GroomDressUpData : ScriptableObject
             if (c == ',')
             {
                 int index = int.Parse(nextToken);
-                if (index < count)
+                if (index >= 0 && index < count)
                 {
                     indices.Add(index);
                 }

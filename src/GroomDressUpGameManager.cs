@@ -610,6 +610,7 @@ public class GroomDressUpGameManager : MonoBehaviour
 
                 if(s.unlocked){
                     ChangeTie(s.sprite, true);
+                    PlayerPrefs.DeleteKey("GroomBowTie");
                     PlayerPrefs.SetInt("GroomTie", data.ties.IndexOf(s));
                     PlayerPrefs.Save();
                 }else{
@@ -636,6 +637,7 @@ public class GroomDressUpGameManager : MonoBehaviour
 
                 if(s.unlocked){
                     ChangeBowTie(s.sprite, true);
+                    PlayerPrefs.DeleteKey("GroomTie");
                     PlayerPrefs.SetInt("GroomBowTie", data.bowties.IndexOf(s));
                     PlayerPrefs.Save();
                 }else{

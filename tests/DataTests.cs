@@ -52,6 +52,11 @@ public class DataTests
         var cake = Cake();
         cake.LoadDataFromPrefs();
         Assert.Equal(new[] { false, true }, cake.cakeRings.ConvertAll(i => i.unlocked));
+
+        PlayerPrefs.SetString("GroomBowTiesUnlocked", "-1,2,");
+        var groom = Groom();
+        groom.LoadDataFromPrefs();
+        Assert.Equal(new[] { true, false, true }, groom.bowties.ConvertAll(i => i.unlocked));
     }
 
     static CakeMakerData Cake()

@@ -115,6 +115,16 @@ public class DressUpTests : PlayerTest
     }
 
     [Fact]
+    public void ATiePickedAfterABowTieIsWhatTheCeremonyShows()
+    {
+        Start("GroomDressUp");
+        Do("call GroomDressUpGameManager OpenTiesCategory", $"click {Items}/#5", $"click {Items}/#1");
+        Start("WeddingCeremony");
+        Assert.Equal("Tie1", Sprite(Groom + "/Tie"));
+        Assert.False(Active(Groom + "/BowTie"));
+    }
+
+    [Fact]
     public void CeremonyShowsSavedOrDefaultPicksAndForgetsThemGoingHome()
     {
         PlayerPrefs.SetInt("BrideDress", 1);
