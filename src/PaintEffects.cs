@@ -97,8 +97,11 @@ public class PaintEffects : MonoBehaviour
         }
         foreach (var item in targetAMPs)
         {
-            item.GetComponent<AdvancedMobilePaint.AdvancedMobilePaint>().drawEnabled = false;
-            item.GetComponent<MeshCollider>().enabled = false;
+            if(item != null)
+            {
+                item.GetComponent<AdvancedMobilePaint.AdvancedMobilePaint>().drawEnabled = false;
+                item.GetComponent<MeshCollider>().enabled = false;
+            }
         }
     }
 
@@ -117,12 +120,13 @@ public class PaintEffects : MonoBehaviour
     /// <summary>
     /// Flips one AMP every 0.01 s until stopped. Two AMPs both enabled go (off,on), (off,off),
     /// (on,off), (on,on), so each one is regularly off and a ray can reach the one behind it.
+    /// Each pass goes over a copy of the list, so a target attached meanwhile joins the next pass.
     /// </summary>
     IEnumerator ShuffleColiders()
     {
         while (true)
         {
-            foreach (var item in targetAMPs)
+            foreach (var item in targetAMPs.ToArray())
             {
                 item.GetComponent<MeshCollider>().enabled = !item.GetComponent<MeshCollider>().enabled;
                 item.GetComponent<AdvancedMobilePaint.AdvancedMobilePaint>().drawEnabled = !item.GetComponent<AdvancedMobilePaint.AdvancedMobilePaint>().drawEnabled;

@@ -101,6 +101,10 @@ public class MakeUpTests : PlayerTest
             seenOnlyOne |= At<MeshCollider>(left).enabled != At<MeshCollider>(right).enabled;
         }
         Assert.True(seenOnlyOne);
+        // A target attached while the shuffle runs joins it.
+        bool lips = At<MeshCollider>(Lips).enabled;
+        Do("call Canvas/PaintTools/Eyebrow Effect_AttachTargetAmp " + Lips, "wait 0.03");
+        Assert.NotEqual(lips, At<MeshCollider>(Lips).enabled);
         Do("call Canvas/PaintTools/Eyebrow Effect_DisableDraw", "wait 0.1");
         Assert.False(At<MeshCollider>(left).enabled || At<MeshCollider>(right).enabled);
         Assert.False(At<AdvancedMobilePaint.AdvancedMobilePaint>(left).drawEnabled);
