@@ -64,8 +64,8 @@ public class Tool : MonoBehaviour, IDragHandler, IEndDragHandler, IBeginDragHand
 
 
     /// <summary>
-    /// Losing focus mid-drag means OnEndDrag may never arrive, so painting is turned off and the
-    /// dragged object is sent home here.
+    /// Losing focus mid-drag means OnEndDrag may never arrive, so the drag is ended here: painting
+    /// is turned off, the dragged object is sent home and the type's own end is run.
     /// </summary>
     private void OnApplicationPause(bool state)
     {
@@ -77,6 +77,7 @@ public class Tool : MonoBehaviour, IDragHandler, IEndDragHandler, IBeginDragHand
         }
         if (objectBeingDragged != null)
         {
+            OnEndDrag(null);
             (objectBeingDragged.GetComponent<RectTransform>().anchoredPosition) = startPosition;
             // Removes the sorting Canvas added in OnBeginDrag so the tool goes back to its normal
             // draw order.
@@ -87,12 +88,12 @@ public class Tool : MonoBehaviour, IDragHandler, IEndDragHandler, IBeginDragHand
 
     public void OnPointerClick(PointerEventData eventData)
     {
-        // This only sets the flag. OnEndDrag clears it, so a click with no drag leaves it true.
-        isDraging = true;
+        // A click with no drag leaves the flag as it is; OnBeginDrag sets it and OnEndDrag clears it.
         Debug.Log("IPC");
     }
     public void OnBeginDrag(PointerEventData eventData)
     {
+        isDraging = true;
         GameObject.Find("Canvas").transform.Find("Tutorial").gameObject.SetActive(false);
 
         // A nested Canvas with overrideSorting and sortingOrder 3 draws the tool above the rest of
@@ -454,8 +455,12 @@ public class Tool : MonoBehaviour, IDragHandler, IEndDragHandler, IBeginDragHand
                 {
                     item.GetComponent<AdvancedMobilePaint.AdvancedMobilePaint>().useAlternativeRay = false;
                 }
-                // Undoes the -145 tilt applied at drag start.
-                this.transform.Find("TanningCream/CreamBase").Rotate(0, 0, 145);
+                // Undoes the -145 tilt applied at drag start, once: a pause or StopDraging that
+                // already undid it has cleared objectBeingDragged.
+                if (objectBeingDragged != null)
+                {
+                    this.transform.Find("TanningCream/CreamBase").Rotate(0, 0, 145);
+                }
 
                 break;
 

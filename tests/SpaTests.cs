@@ -161,6 +161,16 @@ public class SpaTests : PlayerTest
         Assert.Equal(painted, Painted(Soap));
         Assert.False(At<AdvancedMobilePaint.AdvancedMobilePaint>(Soap).drawEnabled);
         Assert.Equal(new Vector2(100, 100), ((RectTransform)At("Canvas/Tools/Sponge").transform).anchoredPosition);
+        Do("release");
+
+        // The pause ends each type's drag too, once, whether or not the end of the drag follows.
+        Do("hold Canvas/Tools/Shower 540 1000", "pause");
+        Assert.False(At<ParticleSystem>("Canvas/Tools/Shower/ShowerHead/Water").isPlaying);
+        Assert.False(At<AdvancedMobilePaint.AdvancedMobilePaint>(Soap).useAlternativeRay);
+        Do("hold Canvas/Tools/TanningCream 540 500", "pause", "hold Canvas/Tools/TanningCream 540 500", "pause", "release");
+        Assert.Equal(0, At("Canvas/Tools/TanningCream/TanningCream/CreamBase").transform.localEulerAngles.z, 3);
+        Do("hold Canvas/Tools/Bandage 700 100 500 1000", "pause", "release");
+        Assert.False(At("Canvas/Tools/Bandage/Bandage").activeSelf);
     }
 
     [Fact]
