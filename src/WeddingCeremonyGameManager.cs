@@ -58,12 +58,14 @@ public class WeddingCeremonyGameManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Despite the name, this only plays the applause. It does not check SoundManager.Instance,
-    /// unlike ChangeBG and Start.
+    /// Despite the name, this only plays the applause.
     /// </summary>
     public void PlayStopConffetti()
     {
-        SoundManager.Instance.applause.Play();
+        if (SoundManager.Instance != null)
+        {
+            SoundManager.Instance.applause.Play();
+        }
     }
 
     public void LoadGroom()
