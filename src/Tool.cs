@@ -78,7 +78,7 @@ public class Tool : MonoBehaviour, IDragHandler, IEndDragHandler, IBeginDragHand
         if (objectBeingDragged != null)
         {
             OnEndDrag(null);
-            (objectBeingDragged.GetComponent<RectTransform>().anchoredPosition) = startPosition;
+            objectBeingDragged.GetComponent<RectTransform>().anchoredPosition = startPosition;
             // Removes the sorting Canvas added in OnBeginDrag so the tool goes back to its normal
             // draw order.
             Destroy(this.gameObject.GetComponent<Canvas>());
@@ -281,8 +281,8 @@ public class Tool : MonoBehaviour, IDragHandler, IEndDragHandler, IBeginDragHand
             case ToolType.Bandage:
 
                 this.transform.GetChild(0).gameObject.SetActive(true);
-                objectBeingDragged = this.transform.transform.GetChild(0).gameObject;
-                startPosition = this.transform.transform.GetChild(0).GetComponent<RectTransform>().anchoredPosition;
+                objectBeingDragged = this.transform.GetChild(0).gameObject;
+                startPosition = this.transform.GetChild(0).GetComponent<RectTransform>().anchoredPosition;
 
                 break;
 
@@ -372,7 +372,7 @@ public class Tool : MonoBehaviour, IDragHandler, IEndDragHandler, IBeginDragHand
 
         if (objectBeingDragged != null)
         {
-            (objectBeingDragged.GetComponent<RectTransform>().anchoredPosition) = startPosition;
+            objectBeingDragged.GetComponent<RectTransform>().anchoredPosition = startPosition;
         }
         // Eyes are reopened for every type, including those that never closed them.
         SpaSalonGameManager.Instance.EnableBlinkingAndOpenEyes();
