@@ -357,7 +357,7 @@ public class GroomDressUpGameManager : MonoBehaviour
     {
         for (var i = 1; i < itemsScroll.childCount; i++)
         {
-            Destroy((itemsScroll.GetChild(i).gameObject));
+            Destroy(itemsScroll.GetChild(i).gameObject);
         }
 
         itemsScroll.GetChild(0).GetComponent<Button>().onClick.RemoveAllListeners();
@@ -732,13 +732,13 @@ public class GroomDressUpGameManager : MonoBehaviour
     {
         if (Input.GetKeyDown("escape"))
         {
-            GameObject canvasExit = GameObject.Find("CanvasPromotion");
+            GameObject canvasPromotion = GameObject.Find("CanvasPromotion");
 
-            if (canvasExit != null)
+            if (canvasPromotion != null)
             {
-                if (canvasExit.transform.Find("CrossPromotionOfferwall").gameObject.activeSelf)
+                if (canvasPromotion.transform.Find("CrossPromotionOfferwall").gameObject.activeSelf)
                 {
-                    canvasExit.transform.Find("CrossPromotionOfferwall").gameObject.SetActive(false);
+                    canvasPromotion.transform.Find("CrossPromotionOfferwall").gameObject.SetActive(false);
                 }
                 else
                 {
