@@ -534,10 +534,10 @@ public class WeddingCeremonyGameManager : MonoBehaviour
         {
             // The 128x128 size is only a starting point. LoadImage resizes the texture to the
             // PNG's real size.
-            Texture2D mouthSprite = new Texture2D(128, 128);
+            Texture2D texture = new Texture2D(128, 128);
             byte[] data = File.ReadAllBytes(Application.persistentDataPath + "/LipStick.png");
-            mouthSprite.LoadImage(data);
-            BrideMainHolder.transform.Find("AnimationHolder/Legs/Body/Neck/Head/MouthHolder/MouthClosedHappyLipStick").GetComponent<RawImage>().texture = mouthSprite;
+            texture.LoadImage(data);
+            BrideMainHolder.transform.Find("AnimationHolder/Legs/Body/Neck/Head/MouthHolder/MouthClosedHappyLipStick").GetComponent<RawImage>().texture = texture;
         }
         else
         {
@@ -552,10 +552,10 @@ public class WeddingCeremonyGameManager : MonoBehaviour
 
         if (File.Exists(Application.persistentDataPath + "/EyeBrowLeft.png"))
         {
-            Texture2D mouthSprite = new Texture2D(128, 128);
+            Texture2D texture = new Texture2D(128, 128);
             byte[] data = File.ReadAllBytes(Application.persistentDataPath + "/EyeBrowLeft.png");
-            mouthSprite.LoadImage(data);
-            BrideMainHolder.transform.Find("AnimationHolder/Legs/Body/Neck/Head/EyeBrowLeft").GetComponent<RawImage>().texture = mouthSprite;
+            texture.LoadImage(data);
+            BrideMainHolder.transform.Find("AnimationHolder/Legs/Body/Neck/Head/EyeBrowLeft").GetComponent<RawImage>().texture = texture;
         }
         else
         {
@@ -564,10 +564,10 @@ public class WeddingCeremonyGameManager : MonoBehaviour
 
         if (File.Exists(Application.persistentDataPath + "/EyeBrowRight.png"))
         {
-            Texture2D mouthSprite = new Texture2D(128, 128);
+            Texture2D texture = new Texture2D(128, 128);
             byte[] data = File.ReadAllBytes(Application.persistentDataPath + "/EyeBrowRight.png");
-            mouthSprite.LoadImage(data);
-            BrideMainHolder.transform.Find("AnimationHolder/Legs/Body/Neck/Head/EyeBrowRight").GetComponent<RawImage>().texture = mouthSprite;
+            texture.LoadImage(data);
+            BrideMainHolder.transform.Find("AnimationHolder/Legs/Body/Neck/Head/EyeBrowRight").GetComponent<RawImage>().texture = texture;
         }
         else
         {
