@@ -742,10 +742,8 @@ public class WeddingCeremonyGameManager : MonoBehaviour
 
     private void Update()
     {
-        // GetKeyDown is true only in the frame the key is pressed, so checking it twice is the
-        // same as checking it once. Escape closes the offerwall if it is open, and otherwise goes
-        // back to the map.
-        if (Input.GetKeyDown("escape")&&Input.GetKeyDown("escape"))
+        // Escape closes the offerwall if it is open, and otherwise goes back to the map.
+        if (Input.GetKeyDown("escape"))
         {
             // The promotion canvas may not exist in the scene. Without it, escape goes straight
             // back to the map.
