@@ -311,9 +311,8 @@ public class SoundManager : MonoBehaviour
             soundOn = PlayerPrefs.GetInt("SoundOn");
         }
 
-        // A negative timeout (SleepTimeout.NeverSleep) keeps the device screen from dimming while
-        // the game runs.
-        Screen.sleepTimeout = -1;
+        // Keeps the device screen from dimming while the game runs.
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
         if (SoundManager.soundOn == 1)
         {

@@ -62,6 +62,11 @@ namespace UnityEngine
         public static int sleepTimeout;
     }
 
+    public static class SleepTimeout
+    {
+        public const int NeverSleep = -1;
+    }
+
     /// <summary>Set by the host: the pointer, whether it is held, and a key down for one frame.</summary>
     public static class Input
     {
