@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// J13 cake maker.
+// Cake maker.
 public class CakeTests : PlayerTest
 {
     const string Cake = "Canvas/MainMenu/AnimationHolder/Cake";

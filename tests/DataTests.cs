@@ -5,7 +5,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// J15: unlock flags saved as "0,2," lists and loaded back; selected indices read when saved.
+// Unlock flags saved as "0,2," lists and loaded back; selected indices read when saved.
 public class DataTests
 {
     public DataTests()

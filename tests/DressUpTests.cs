@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// J11 bride dress-up, J12 groom dress-up, J14 wedding ceremony.
+// Bride dress-up, groom dress-up, wedding ceremony.
 public class DressUpTests : PlayerTest
 {
     const string Bride = "Canvas/MainMenu/AnimationHolder/PrincessFinalDressUp/AnimationHolder";

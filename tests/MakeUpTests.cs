@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// J9 make-up choices and painting, J10 make-up kept between scenes.
+// Make-up choices and painting, make-up kept between scenes.
 public class MakeUpTests : PlayerTest
 {
     const string Head = "Canvas/GirlHolder/PrincessFinal/AnimationHolder/Legs/Body/Neck/Head";

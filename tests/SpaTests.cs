@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// J5 spa start, J6 painting tools, J7 object tools, J8 navigation, J16 drag-to-place goal.
+// Spa start, painting tools, object tools, navigation, drag-to-place goal.
 public class SpaTests : PlayerTest
 {
     const string Head = "Canvas/GirlHolder/PrincessFinal/AnimationHolder/Legs/Body/Neck/Head";

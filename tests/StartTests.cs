@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// J1 Intro, J2 back key on the map, J3 unlock by lock button, J4 sounds.
+// Intro, back key on the map, unlock by lock button, sounds.
 public class StartTests : PlayerTest
 {
     [Fact]
