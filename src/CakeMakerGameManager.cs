@@ -84,7 +84,7 @@ public class CakeMakerGameManager : MonoBehaviour
     {
         for (var i = 1; i < itemsScroll.childCount; i++)
         {
-            Destroy((itemsScroll.GetChild(i).gameObject));
+            Destroy(itemsScroll.GetChild(i).gameObject);
         }
 
         itemsScroll.GetChild(0).GetComponent<Button>().onClick.RemoveAllListeners();

@@ -25,7 +25,7 @@ public class PaintEffects : MonoBehaviour
     {
         // Duplicates are skipped so that ShuffleColiders never flips one AMP twice per pass, which
         // would cancel the flip.
-        if(!(targetAMPs.Contains(targetAMP)))
+        if(!targetAMPs.Contains(targetAMP))
         {
             targetAMPs.Add(targetAMP);
         }
