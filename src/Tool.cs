@@ -78,10 +78,6 @@ public class Tool : MonoBehaviour, IDragHandler, IEndDragHandler, IBeginDragHand
         if (objectBeingDragged != null)
         {
             OnEndDrag(null);
-            objectBeingDragged.GetComponent<RectTransform>().anchoredPosition = startPosition;
-            // Removes the sorting Canvas added in OnBeginDrag so the tool goes back to its normal
-            // draw order.
-            Destroy(this.gameObject.GetComponent<Canvas>());
         }
         objectBeingDragged = null;
     }
